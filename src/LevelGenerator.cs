@@ -1,0 +1,68 @@
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+
+using FullInspector;
+using fiComponent = FullInspector.BaseBehavior;
+using DarkTonic.MasterAudio;
+/// <summary>
+/// Editor helper with inspector buttons that place the player and spawn background and atmosphere
+/// objects.
+/// </summary>
+public class LevelGenerator : fiComponent
+{
+
+	public GameObject player;
+
+	public Transform[] spawnPoints;
+
+	public int winItems, fuelItems;
+
+	public GameObject[] planets;
+	public float radius;
+	public GameObject[] atmosphere;
+
+	public GameObject[] iteration_3;
+
+	[InspectorButton("Generate start & goal")]
+	public void Generate()
+	{
+		// Player
+		int temp = UnityEngine.Random.Range(0,spawnPoints.Length);
+
+		player.transform.position = spawnPoints[temp].position;
+		player.transform.rotation = spawnPoints[temp].rotation;
+	}
+
+	[InspectorButton("Generate background")]
+	public void Generate1()
+	{
+		int temp = UnityEngine.Random.Range(0,planets.Length);
+		// Planet lands at a random point within radius of the world origin, not of this object.
+		Transform planetTemp = (Instantiate(planets[temp], UnityEngine.Random.insideUnitCircle * radius, Quaternion.identity) as GameObject).transform;
+
+		// Each press creates a new Background parent, so repeated presses leave several of them.
+		Transform parent = new GameObject("Background").transform;
+		planetTemp.parent = parent;
+
+	}
+
+	[InspectorButton("Generate atmosphere")]
+	public void Generate2()
+	{
+		int temp = UnityEngine.Random.Range(0,atmosphere.Length);
+		Instantiate(atmosphere[temp],Vector2.zero,Quaternion.identity);
+	}
+
+	[InspectorButton("Generate iteration 3")]
+	public void Generate3()
+	{
+
+	}
+
+	public void OnDrawGizmosSelected()
+	{
+		// Shows the planet spawn radius, drawn around this object's position.
+		Gizmos.DrawWireSphere(transform.position,radius);
+	}
+}
