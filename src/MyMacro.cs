@@ -1,5 +1,4 @@
 using UnityEngine;
-using Common;
 
 /// <summary>
 /// Small shared helpers for pausing and vector math.

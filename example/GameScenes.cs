@@ -1,0 +1,11 @@
+// The host's scenes: built in code in place of Unity's scene files.
+using UnityEngine;
+
+public static partial class Scenes
+{
+	static void Game()
+	{
+		MainObject();
+	}
+
+}
