@@ -32,6 +32,8 @@ public static class Program
 				scene = args[i];
 		Scenes.Register();
 		Host.Start(scene);
+		// The first frame runs before the player can do anything.
+		Host.Frame();
 	}
 
 	public static void Run(string line)
@@ -70,7 +72,7 @@ public static class Program
 				Pointer(name, EventTriggerType.PointerUp);
 				break;
 			case "inspector":
-				Inspector(string.Join(" ", w.Skip(1).Take(w.Length - 2)), w[w.Length - 1]);
+				Inspector(Named(line, 1));
 				break;
 			case "screen":
 				Console.Write(Screen());
@@ -105,12 +107,19 @@ public static class Program
 			return;
 		Button button = go.GetComponent<Button>();
 		Toggle toggle = go.GetComponent<Toggle>();
-		if (button != null && button.enabled && button.interactable)
-			button.onClick.Invoke();
-		else if (toggle != null && toggle.enabled && toggle.interactable)
-			toggle.isOn = !toggle.isOn;
-		else
-			Console.WriteLine(name + " does not take clicks now");
+		try
+		{
+			if (button != null && button.enabled && button.interactable)
+				button.onClick.Invoke();
+			else if (toggle != null && toggle.enabled && toggle.interactable)
+				toggle.isOn = !toggle.isOn;
+			else
+				Console.WriteLine(name + " does not take clicks now");
+		}
+		catch (Exception e)
+		{
+			Debug.LogException(e);
+		}
 	}
 
 	static void Pointer(string name, EventTriggerType type)
@@ -122,16 +131,25 @@ public static class Program
 	}
 
 	// Presses an editor button: a method of a component on the object, by name or by its button label.
-	static void Inspector(string name, string method)
+	static void Inspector(string words)
 	{
-		GameObject go = Find(name);
-		MethodInfo m = null;
-		Component target = go == null ? null : go.GetComponents<Component>().FirstOrDefault(c => (m = c.GetType().GetMethods().FirstOrDefault(x => x.GetParameters().Length == 0
-			&& (x.Name == method || x.GetCustomAttributes<InspectorButtonAttribute>().Any(a => a.DisplayName == method)))) != null);
-		if (target == null)
-			Console.WriteLine("no button " + method + " on " + name);
-		else
-			m.Invoke(target, null);
+		string[] w = words.Split(' ');
+		for (int k = 1; k < w.Length; k++)
+		{
+			string name = string.Join(" ", w.Take(k)), method = string.Join(" ", w.Skip(k));
+			GameObject go = Host.Objects.FirstOrDefault(o => o.name == name && o.activeInHierarchy);
+			foreach (Component c in go == null ? new Component[0] : go.GetComponents<Component>())
+			{
+				MethodInfo m = c.GetType().GetMethods().FirstOrDefault(x => x.GetParameters().Length == 0
+					&& (x.Name == method || x.GetCustomAttributes<InspectorButtonAttribute>().Any(a => a.DisplayName == method)));
+				if (m != null)
+				{
+					m.Invoke(c, null);
+					return;
+				}
+			}
+		}
+		Console.WriteLine("no such button: " + words);
 	}
 
 	public static string Screen()

@@ -57,7 +57,8 @@ public class LevelGenerator : fiComponent
 	[InspectorButton("Generate iteration 3")]
 	public void Generate3()
 	{
-
+		int temp = UnityEngine.Random.Range(0,iteration_3.Length);
+		Instantiate(iteration_3[temp],Vector2.zero,Quaternion.identity);
 	}
 
 	public void OnDrawGizmosSelected()

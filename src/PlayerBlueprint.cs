@@ -500,6 +500,7 @@ public class PlayerBlueprint : MonoBehaviour {
 
 	void ShootHook(Vector2 targetPos)
 	{
+		GetComponent<GrappleHookDraw> ().SetHook (targetPos);
 	}
 
 	/// <summary>

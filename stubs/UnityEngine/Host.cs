@@ -105,6 +105,7 @@ namespace UnityEngine
 			Screen.height = 720;
 			Screen.fullScreen = true;
 			PlayerPrefs.Forget();
+			Physics2D.ClearContacts();
 			Debug.callback = null;
 		}
 
