@@ -80,7 +80,7 @@ public class Rig
 		Camera.GetComponent<Camera>().orthographicSize = 10;
 		Camera.AddComponent<CameraShake>().Set("shake", 0.5f).Set("shakeAmount", 0.3f).enabled = false;
 		Boundary = Build.Make("MainBoundary").Tagged("MainBoundary");
-		Prefabs.Box(Boundary, 80, 60, true);
+		Prefabs.Box(Boundary, 100, 100, true);
 		WarningSign = Build.Make("Warning sign", null, typeof(Animator));
 		MakeShip();
 		MakeNavigator();
@@ -90,7 +90,7 @@ public class Rig
 
 	void MakeShip()
 	{
-		GameObject ship = Build.Make("Ship", null, typeof(Animator), typeof(SpriteRenderer)).Tagged("Ship").At(0, -6);
+		GameObject ship = Build.Make("Ship", null, typeof(Animator), typeof(SpriteRenderer)).Tagged("Ship").At(0, -3);
 		Prefabs.Box(ship, 3, 2, false);
 		Ship = ship.AddComponent<ShipBlueprint>();
 		Prefabs.Box(Build.Make("Ship Door", ship).Tagged("ShipDoor").At(0, -1.5f), 1.5f, 1, true);

@@ -27,7 +27,7 @@ public static class Prefabs
 		fuelSign = Sign("Fuel Sign", "+40 FUEL");
 		cacheSign = Sign("Cache Sign", "CARGO COLLECTED");
 		goHomeSign = Sign("Go Home Sign", "RETURN TO SHIP");
-		comet = Comet_().transform;
+		comet = MakeComet().transform;
 		dictionary = ScriptableObject.CreateInstance<PrefabDictionary>();
 		dictionary.name = "PrefabDictionary";
 		foreach (GameObject p in new[] { Asteroid(), Debris(), Asset("Fuel", "Objects", 1, true), Cache(), SpaceMine(), Mine(), CometRain(), Planet(), GravityStage(), GravityReset() })
@@ -136,9 +136,10 @@ public static class Prefabs
 		return mine.Set("areaOfEffectRadius", 5f).Set("explosionForce", 300f).Set("explosionEffect", explosion).Set("damageableLayer", new LayerMask[] { 1 << Blast });
 	}
 
-	static GameObject Comet_()
+	static GameObject MakeComet()
 	{
-		GameObject go = Floating(Asset("Comet", "Untagged", 0.8f, true, typeof(Projectile)));
+		GameObject go = Floating(Asset("Comet", "Untagged", 0.8f, true, typeof(Projectile), typeof(TextMesh)));
+		go.GetComponent<TextMesh>().text = "comet";
 		go.GetComponent<Projectile>().explosionEffect = explosion;
 		go.GetComponent<Projectile>().damage = 10;
 		CometBlueprint cb = go.AddComponent<CometBlueprint>();

@@ -10,15 +10,16 @@ public class GameTests
 {
 	static List<string> log;
 
-	// Starts "game" on a level: LevelName is saved before the first frame, as the map saves it before loading "game".
-	static PlayerBlueprint Mission(string level, System.Action beforeFirstFrame = null)
+	// Starts "game" on a level saved as LevelName from the menu, as the map saves it before loading "game".
+	static PlayerBlueprint Mission(string level, System.Action setting = null)
 	{
-		Play.Start("game");
+		Play.Start("main menu");
+		PlayerPrefs.SetString("LevelName", level);
+		if (setting != null)
+			setting();
+		Play.Start("game", null, true);
 		log = new List<string>();
 		Application.RegisterLogCallback((text, stack, type) => log.Add(text));
-		PlayerPrefs.SetString("LevelName", level);
-		if (beforeFirstFrame != null)
-			beforeFirstFrame();
 		Play.Run("wait 0.5");
 		return Play.Get<PlayerBlueprint>("Player");
 	}
@@ -58,10 +59,14 @@ public class GameTests
 		Assert.Equal(2, rock.GetComponent<Rigidbody2D>().mass);
 		Assert.True(rock.GetComponent<AsteroidMovement>().SpinControl);
 		Assert.Equal(1, rock.GetComponent<AsteroidMovement>().MoveRight);
-		Assert.Contains("Loading LevelName : mission 2", log);
 
-		Mission("mission 2", () => Play.Get<LevelLoader>("LevelLoader").prefabDictionary.prefabDictionary.Remove("Planet"));
+		GameObject planet = Prefabs.Dictionary.prefabDictionary["Planet"];
+		Prefabs.Dictionary.prefabDictionary.Remove("Planet");
+		try { Application.LoadLevelAsync("game"); Play.Run("wait 0.1"); }
+		finally { Prefabs.Dictionary.prefabDictionary["Planet"] = planet; }
+		Assert.Contains("Loading LevelName : mission 2", log);
 		Assert.Contains("Planet is missing!", log);
+		Assert.Equal(0, Play.Find("Planets").transform.childCount);
 		Assert.Null(Play.Find("Gravity"));
 	}
 
@@ -80,7 +85,6 @@ public class GameTests
 		Assert.Contains("Player collected fuel item", log);
 		float speed = p.GetComponent<Rigidbody2D>().velocity.magnitude;
 		Play.Run("hold Boost 1");
-		System.Console.WriteLine("DBG " + speed + " " + p.GetComponent<Rigidbody2D>().velocity + " " + Pos("Player") + " " + p.transform.eulerAngles.z + " " + p.playerFuel.Value);
 		Assert.True(p.GetComponent<Rigidbody2D>().velocity.magnitude > speed + 3);
 		Play.Run("wait 2");
 		Assert.True(Vector2.Distance(Pos("Main Camera"), Pos("Player")) < 1.5f);
