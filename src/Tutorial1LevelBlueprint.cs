@@ -30,6 +30,8 @@ public class Tutorial1LevelBlueprint : LevelBlueprint {
 	public NavigatorArrow playerCompass;
 	// Use this for initialization
 	void Start () {
+		// Cleared as GameLevelBlueprint does, or the ship door never wins after an earlier win.
+		PlayerBlueprint.stopTimerChecker = false;
 		// The compass starts with a single target, the first waypoint; later waypoints replace
 		// that slot.
 		playerCompass.targets = new GameObject[1];

@@ -158,6 +158,11 @@ namespace UnityEngine
     {
         public static Vector2 gravity = new Vector2(0f, -9.81f);
 
+        // The layer collision matrix: colliders on an ignored pair of layers never touch or send messages.
+        static readonly bool[,] ignoredLayers = new bool[32, 32];
+        public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true) { ignoredLayers[layer1, layer2] = ignoredLayers[layer2, layer1] = ignore; }
+        public static bool GetIgnoreLayerCollision(int layer1, int layer2) { return ignoredLayers[layer1, layer2]; }
+
         sealed class Contact
         {
             public Collider2D a, b;
@@ -216,6 +221,7 @@ namespace UnityEngine
                 {
                     if (rbs[i] == null && rbs[j] == null) continue;
                     if (ReferenceEquals(rbs[i], rbs[j])) continue;
+                    if (ignoredLayers[live[i].gameObject.layer, live[j].gameObject.layer]) continue;
                     if (!Overlap(mins[i], maxs[i], mins[j], maxs[j])) continue;
                     var c = new Contact
                     {
