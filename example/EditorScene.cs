@@ -58,13 +58,7 @@ public static partial class Scenes
 	static GameObject[] Blanks(ref GameObject[] cache, params string[] names)
 	{
 		if (cache == null || cache.Any(p => !p))
-			cache = names.Select(n =>
-			{
-				GameObject go = Build.Make(n);
-				go.AddComponent<SpriteRenderer>().sprite = Build.Blank(n);
-				Host.Prefab(go);
-				return go;
-			}).ToArray();
+			cache = names.Select(n => Prefabs.Asset(n, "Untagged", 0, false)).ToArray();
 		return cache;
 	}
 }

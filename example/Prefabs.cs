@@ -35,7 +35,7 @@ public static class Prefabs
 	}
 
 	// A prefab asset (marked first, so nothing in it wakes) with a blank sprite and, if size > 0, a box collider of that size.
-	static GameObject Asset(string name, string tag, float size, bool trigger, params Type[] types)
+	public static GameObject Asset(string name, string tag, float size, bool trigger, params Type[] types)
 	{
 		var go = new GameObject(name) { tag = tag };
 		Host.Prefab(go);
