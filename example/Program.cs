@@ -32,8 +32,9 @@ public static class Program
 				scene = args[i];
 		Scenes.Register();
 		Host.Start(scene);
-		// The first frame runs before the player can do anything.
-		Host.Frame();
+		// The first frame runs before the player can do anything; the level editor's buttons are pressed before any frame.
+		if (scene != "level editor")
+			Host.Frame();
 	}
 
 	public static void Run(string line)

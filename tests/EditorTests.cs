@@ -1,6 +1,7 @@
 // The level editor's tools and Main's progress buttons, pressed through the host.
 using System.IO;
 using System.Linq;
+using FullInspector;
 using UnityEngine;
 using Xunit;
 
@@ -19,6 +20,11 @@ public class EditorTests
 		try
 		{
 			Play.Run("inspector LevelMaker SAVE");
+			// The first command sees the scene as laid out: nothing has moved or drawn its random direction.
+			ActorInfo asteroid = SerializationHelpers.DeserializeFromContent<SceneInfo, FullSerializerSerializer>(File.ReadAllText(levelFile)).saveableActors[1].actorContainer[0];
+			Assert.Equal(new Vector3(-6, -4, 0), asteroid.trans.position);
+			Assert.Equal(Quaternion.identity, asteroid.trans.rotation);
+			Assert.Equal(1, asteroid.rdmDir);
 			var saved = ScriptableObject.CreateInstance<LevelInfoDictionary>();
 			saved.name = "LevelInfo";
 			saved.RestoreState();
