@@ -350,14 +350,24 @@ public class GameTests
 		Rigidbody2D falling = Play.Find("Gravity").transform.GetChild(1).GetComponent<Rigidbody2D>();
 		Assert.Equal(0.1f, falling.gravityScale);
 		Assert.True(falling.velocity.y < 0);
+		// It falls into the reset and comes back up near the stage's height, moved across by the spread alone.
+		Vector3 before = falling.transform.position;
+		for (int i = 0; i < 600 && falling.transform.position.y <= before.y; i++)
+		{
+			before = falling.transform.position;
+			Play.Run("wait 0");
+		}
+		Assert.InRange(before.y, 12, 15);
+		Assert.InRange(falling.transform.position.x - before.x, -40, 40);
+		Assert.InRange(falling.transform.position.y, 24, 28);
 
 		GameObject reset = Clones("Gravity Reset")[0], debris = rocks.GetChild(2).gameObject;
 		debris.transform.position = reset.transform.position;
 		PutBy(reset, 3, 0);
 		Vector3 player = Pos("Player");
 		Play.Run("wait 0.05");
-		Assert.InRange(debris.transform.position.x - reset.transform.position.x, -104, -24);
-		Assert.Equal(-24, debris.transform.position.y, 0);
+		Assert.InRange(debris.transform.position.x - reset.transform.position.x, -40, 40);
+		Assert.Equal(24, debris.transform.position.y, 0);
 		Assert.Equal(player, Pos("Player"));
 	}
 }
