@@ -42,14 +42,17 @@ public class ExplodeWhenHit : MonoBehaviour
 		MasterAudio.PlaySoundAndForget("Violet_SFX_Asteroid_Small_07");
 
 		List<Collider2D> hits = new List<Collider2D>();
-		// A collider on several listed layers is hit once per layer, so it gets force and damage
-		// more than once.
 		for (int i = 0; i < damageableLayer.Length; i++)
 		{
 			hits.AddRange(Physics2D.OverlapCircleAll(transform.position,areaOfEffectRadius,damageableLayer[i]));
 		}
 
+		// A body reached through several colliders or listed layers is pushed and damaged once.
+		List<Rigidbody2D> bodies = new List<Rigidbody2D>();
 		for (int i = 0; i < hits.Count; i++){
+			if (bodies.Contains(hits[i].GetComponentInParent<Rigidbody2D>()))
+				continue;
+			bodies.Add(hits[i].GetComponentInParent<Rigidbody2D>());
 		    // Bodies are looked up in parents, so child colliders push their root body.
 		    ExplosionForce2D.AddExplosionForce(hits[i].GetComponentInParent<Rigidbody2D>(),explosionForce,transform.position,areaOfEffectRadius);
 			if(hits[i].CompareTag("Player"))

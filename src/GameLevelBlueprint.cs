@@ -366,8 +366,7 @@ public class GameLevelBlueprint : LevelBlueprint
 	}
 
 	/// <summary>
-	/// Always returns to the time display and clears the detail texts, but leaves IselectedAch as
-	/// it was.
+	/// Always returns to the time display, clears the detail texts and marks no badge selected.
 	/// </summary>
 	IEnumerator DelayedEvent2(float delay)
 	{
@@ -387,13 +386,13 @@ public class GameLevelBlueprint : LevelBlueprint
 		myTimeLabel.enabled = true;
 		bestTimeLabel.enabled = true;
 
+		IselectedAch = -1;
 	}
 
 	// subscribed to game start timer end to reset time of game start
 	public void PressedToStart(float countdown)
 	{
-		// Time.time and Time.timeSinceLevelLoad only match when the level was loaded at startup;
-		// after a scene change the HUD is offset by the load time.
-		Main.Instance.timeOfGameStart = Time.time;
+		// Level time, as the HUD timer subtracts it from Time.timeSinceLevelLoad.
+		Main.Instance.timeOfGameStart = Time.timeSinceLevelLoad;
 	}
 }

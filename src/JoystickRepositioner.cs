@@ -30,9 +30,8 @@ public class JoystickRepositioner : MonoBehaviour
     // Use this for initialization
     void Start () 
     {
-        // Uses canvas units, but touches come in pixels, so the split lies at mid-screen only when
-        // canvas and screen widths match.
-        mid = canvas.rect.width / 2;
+        // Touches come in pixels, so the split lies at half the screen width, whatever the canvas scale.
+        mid = Screen.width / 2f;
         rectTrans = GetComponent<RectTransform> ();
 
         leftJoy = leftJoystick.GetComponent<Joystick> ();

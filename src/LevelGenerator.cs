@@ -38,8 +38,8 @@ public class LevelGenerator : fiComponent
 	public void Generate1()
 	{
 		int temp = UnityEngine.Random.Range(0,planets.Length);
-		// Planet lands at a random point within radius of the world origin, not of this object.
-		Transform planetTemp = (Instantiate(planets[temp], UnityEngine.Random.insideUnitCircle * radius, Quaternion.identity) as GameObject).transform;
+		// Planet lands at a random point within radius of this object, as its gizmo shows.
+		Transform planetTemp = (Instantiate(planets[temp], (Vector2)transform.position + UnityEngine.Random.insideUnitCircle * radius, Quaternion.identity) as GameObject).transform;
 
 		// Each press creates a new Background parent, so repeated presses leave several of them.
 		Transform parent = new GameObject("Background").transform;

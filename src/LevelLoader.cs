@@ -56,11 +56,11 @@ public class LevelLoader : BaseBehavior {
 				Quaternion newRot = info.saveableActors[j].actorContainer[i].trans.rotation;
 				Vector3 newScale = info.saveableActors[j].actorContainer[i].trans.scale;
 
-				// A missing prefab only logs here; the lookup on the next line will then throw and
-				// stop loading.
+				// A missing prefab is logged and skipped; the rest of the level still loads.
 				if(!prefabDictionary.prefabDictionary.ContainsKey (info.saveableActors[j].actorContainer[i].prefabName))
 				{
 					Debug.LogWarning(info.saveableActors[j].actorContainer[i].prefabName + " is missing!");
+					continue;
 				}
 				GameObject newPrefab = this.prefabDictionary.prefabDictionary[info.saveableActors[j].actorContainer[i].prefabName];
 

@@ -119,10 +119,10 @@ public class NavigatorArrow : MonoBehaviour
 		float dot = Vector2.Dot(to, from);
 		float dot2 = Vector2.Dot( to,  new Vector2(-from.y, from.x));
 		
-		// Rounding can push dot slightly past ±1, where Acos returns NaN.
+		// Rounding can push dot slightly past ±1, so it is clamped before Acos.
 		dot /= from.magnitude * to.magnitude;
 		
-		float ang = Mathf.Acos(dot);
+		float ang = Mathf.Acos(Mathf.Clamp(dot, -1f, 1f));
 		
 		float angle = ang * (180/Mathf.PI);
 		

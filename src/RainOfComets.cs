@@ -55,6 +55,8 @@ public class RainOfComets : MonoBehaviour
 			Projectile script = newComet.GetComponent<Projectile>();
 			// Float Range includes both ends; x is the lower speed, y the upper.
 			script.speed = UnityEngine.Random.Range(randomSpeed.x, randomSpeed.y);
+			// The pool's spawn hook set the velocity from the old speed, so it is set again from the new one.
+			newComet.GetComponent<Rigidbody2D>().velocity = newComet.right * script.speed;
 		}
 		yield return null;
 	}

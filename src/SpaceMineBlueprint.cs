@@ -58,7 +58,12 @@ public class SpaceMineBlueprint : MonoBehaviour {
 				hit.AddRange(Physics2D.OverlapCircleAll (transform.position, areaOfEffectRadius, damageableLayer[i]));
 			}
 			
+			// A body reached through several colliders or listed layers is pushed and damaged once.
+			List<Rigidbody2D> bodies = new List<Rigidbody2D>();
 			for (int i = 0; i < hit.Count; i++) {
+				if (bodies.Contains(hit[i].GetComponentInParent<Rigidbody2D>()))
+					continue;
+				bodies.Add(hit[i].GetComponentInParent<Rigidbody2D>());
 				ExplosionForce2D.AddExplosionForce(hit[i].GetComponentInParent<Rigidbody2D>(), explosionForce, transform.position, areaOfEffectRadius);
 				if(hit[i].CompareTag("Player")){
 					// Damage falls off with distance through the explosion ratio, with payloadDmg
@@ -82,6 +87,8 @@ public class SpaceMineBlueprint : MonoBehaviour {
 		if (target && other.CompareTag (target.tag)) {
 			Debug.Log (gameObject.name + " has lost contact with target.");
 			MasterAudio.PlaySoundAndForget ("Violet_UI_MapScreen_Out");
+			// Stops a turn still under way, so it does not start the chase after the target left.
+			StopAllCoroutines ();
 			seeking = false;
 			anim.SetBool ("activate", false);
 		}
@@ -111,8 +118,7 @@ public class SpaceMineBlueprint : MonoBehaviour {
 			transform.rotation = Quaternion.Slerp (start, end, (timeLength -t)/timeLength);
 			yield return new WaitForEndOfFrame ();
 		}
-		// Seeking turns on only after the rotation ends. A lost target does not cancel a rotation
-		// that is still running.
+		// Seeking turns on only after the rotation ends; a lost target stops the rotation first.
 		seeking = true;
 		yield return null;
 	}

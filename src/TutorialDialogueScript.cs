@@ -35,9 +35,8 @@ public class TutorialDialogueScript : BaseBehavior
 		else
 			player.PlayerControl = true;
 
-		// Clicks are also handled when no dialogue is showing, which advances or clears whatever
-		// dialogue was last selected.
-		if(Input.GetMouseButtonDown(0) && timer < 0f)
+		// Clicks turn pages only while a dialogue is showing.
+		if(tutorialDialogueIsShowing && Input.GetMouseButtonDown(0) && timer < 0f)
 		{
 			timer = delayBeforeCanCloseDialogue;
 			if(++currentNestedIndex < dialogues[currentIndex].nestedList.Count)

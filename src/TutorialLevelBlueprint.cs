@@ -28,12 +28,12 @@ public class TutorialLevelBlueprint : LevelBlueprint {
 		//stay box still in the box
 		if(info.go1 == tutorialStayInBoxTrigger && info.go2.tag == "Player")
 		{
-			// The countdown is reset on every entry, so re-entering starts the full wait again.
+			// The countdown is reset on every entry, so re-entering starts the full wait again; an
+			// earlier run still in its first delay is stopped so only one counts down.
 			timePlayerStartToStayInTrigger = timePlayerHasToStayInTrigger;
+			StopAllCoroutines();
 			StartCoroutine(PlayGateClosingAnim(0.5f, 1f, info));
 
-			// Cleared after the coroutine starts, but the coroutine does not check it until its
-			// first delay has passed.
 			playerExitedStayInTriggerTutorial = false;
 
 		}

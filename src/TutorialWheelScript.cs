@@ -29,9 +29,12 @@ public class TutorialWheelScript : MonoBehaviour
 
 	void OnTriggerExit2D(Collider2D other)
 	{
-		// Any collider leaving, not only the player, counts as an exit.
-		playerAlrdyInTrigger = false;
-		playerExitedStayInTriggerTutorial = true;
+		// Only the player leaving counts as an exit.
+		if(other.tag == "Player")
+		{
+			playerAlrdyInTrigger = false;
+			playerExitedStayInTriggerTutorial = true;
+		}
 	}
 
 	IEnumerator ScriptedBehaviour(float delay, float delay2, GameObject go)
@@ -47,13 +50,12 @@ public class TutorialWheelScript : MonoBehaviour
 		while(timePlayerStartToStayInTrigger > 0)
 		{
 			timePlayerStartToStayInTrigger -= Time.deltaTime;
-			// Progress assumes a 5 second wait: with 2 seconds left, t = (5-2)/5 = 0.6. Other
-			// values of timePlayerHasToStayInTrigger do not change that 5.
-			transform.localScale = SmoothInterpolation(originalScale, finalScale, (5f - timePlayerStartToStayInTrigger) / 5f);
+			// Progress over the whole wait: with 5 seconds to stay and 2 left, t = (5-2)/5 = 0.6.
+			transform.localScale = SmoothInterpolation(originalScale, finalScale, (timePlayerHasToStayInTrigger - timePlayerStartToStayInTrigger) / timePlayerHasToStayInTrigger);
 
 			if(playerExitedStayInTriggerTutorial)
 			{
-				// Shrinks back from finalScale even when the scale has not reached it yet.
+				// Shrinks back from the scale reached so far.
 				StartCoroutine(ScriptedBehaviour2());
 				yield break;
 			}
@@ -76,13 +78,14 @@ public class TutorialWheelScript : MonoBehaviour
 	IEnumerator ScriptedBehaviour2()
 	{
 		float t = 0;
+		Vector3 reached = transform.localScale;
 		while(t < 1)
 		{
 			yield return new WaitForEndOfFrame();
 			t += Time.deltaTime;
 			// SmoothStep clamps t to the range 0 to 1, so going past 1 on the last frame leaves
 			// the scale at the end value.
-			transform.localScale = SmoothInterpolation(finalScale, originalScale, t);
+			transform.localScale = SmoothInterpolation(reached, originalScale, t);
 		}
 		yield return null;
 	}

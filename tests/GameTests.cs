@@ -67,7 +67,7 @@ public class GameTests
 		Assert.Contains("Loading LevelName : mission 2", log);
 		Assert.Contains("Planet is missing!", log);
 		Assert.Equal(0, Play.Find("Planets").transform.childCount);
-		Assert.Null(Play.Find("Gravity"));
+		Assert.Equal(3, Play.Find("Gravity").transform.childCount);
 	}
 
 	[Fact]
@@ -101,6 +101,13 @@ public class GameTests
 		Play.Run("touch 2 Began 300 300", "touch 2 Moved 300 400", "wait 0.5");
 		Assert.Equal(1, p.joystick_vertical.vertical, 2);
 		Assert.Contains("Right Joystick [image", Play.Screen());
+
+		// On a screen twice the canvas's 1280 units, a touch at 1000 px is still on the left half.
+		Screen.SetResolution(2560, 1440, true);
+		Application.LoadLevelAsync("game");
+		Play.Run("wait 0.5", "touch 3 Began 1000 300");
+		Assert.Contains("Right Joystick [image", Play.Screen());
+		Assert.DoesNotContain("Left Joystick [image", Play.Screen());
 	}
 
 	[Fact]
@@ -141,6 +148,8 @@ public class GameTests
 	public void CargoThenTheShipDoorWinsAndSavesUnlockBestTimeAndBadges()
 	{
 		PlayerBlueprint p = Mission("mission 2");
+		// The stage's rock drifts as it falls and could hit the craft waiting at a cache.
+		Play.Find("Gravity").SetActive(false);
 		PlayerPrefs.SetFloat("mission 2t", 1);
 		Play.Run("wait 1");
 		Assert.Contains("Arrow NE: cargo", Play.Screen());
@@ -270,6 +279,11 @@ public class GameTests
 		Vector3 start = mine.transform.position;
 		PutBy(mine, 6, 0);
 		Play.Run("wait 0.1");
+		PutBy(mine, 0, 12);
+		Play.Run("wait 1.5");
+		Assert.Equal(start, mine.transform.position);
+		PutBy(mine, 6, 0);
+		Play.Run("wait 0.1");
 		Assert.True(mine.GetComponent<Animator>().GetBool("activate"));
 		Play.Run("wait 1.5");
 		Assert.True(mine.transform.position.x > start.x + 0.1f);
@@ -316,6 +330,7 @@ public class GameTests
 		GameObject[] comets = Clones("Comet");
 		Assert.Equal(3, comets.Length);
 		Assert.All(comets, c => Assert.InRange(c.GetComponent<Rigidbody2D>().velocity.x, 6, 10));
+		Assert.All(comets, c => Assert.Equal(c.GetComponent<Projectile>().speed, c.GetComponent<Rigidbody2D>().velocity.x, 3));
 
 		GameObject first = comets[0];
 		PutBy(first, 0.5f, 0);
