@@ -48,13 +48,13 @@ public class ExplodeWhenHit : MonoBehaviour
 		}
 
 		// A body reached through several colliders or listed layers is pushed and damaged once.
-		List<Rigidbody2D> bodies = new List<Rigidbody2D>();
+		HashSet<Rigidbody2D> bodies = new HashSet<Rigidbody2D>();
 		for (int i = 0; i < hits.Count; i++){
-			if (bodies.Contains(hits[i].GetComponentInParent<Rigidbody2D>()))
-				continue;
-			bodies.Add(hits[i].GetComponentInParent<Rigidbody2D>());
 		    // Bodies are looked up in parents, so child colliders push their root body.
-		    ExplosionForce2D.AddExplosionForce(hits[i].GetComponentInParent<Rigidbody2D>(),explosionForce,transform.position,areaOfEffectRadius);
+			Rigidbody2D body = hits[i].GetComponentInParent<Rigidbody2D>();
+			if (!bodies.Add(body))
+				continue;
+		    ExplosionForce2D.AddExplosionForce(body,explosionForce,transform.position,areaOfEffectRadius);
 			if(hits[i].CompareTag("Player"))
 			{
 				// Damage falls off linearly: at half the radius it is half of payloadDmg.

@@ -59,12 +59,12 @@ public class SpaceMineBlueprint : MonoBehaviour {
 			}
 			
 			// A body reached through several colliders or listed layers is pushed and damaged once.
-			List<Rigidbody2D> bodies = new List<Rigidbody2D>();
+			HashSet<Rigidbody2D> bodies = new HashSet<Rigidbody2D>();
 			for (int i = 0; i < hit.Count; i++) {
-				if (bodies.Contains(hit[i].GetComponentInParent<Rigidbody2D>()))
+				Rigidbody2D body = hit[i].GetComponentInParent<Rigidbody2D>();
+				if (!bodies.Add(body))
 					continue;
-				bodies.Add(hit[i].GetComponentInParent<Rigidbody2D>());
-				ExplosionForce2D.AddExplosionForce(hit[i].GetComponentInParent<Rigidbody2D>(), explosionForce, transform.position, areaOfEffectRadius);
+				ExplosionForce2D.AddExplosionForce(body, explosionForce, transform.position, areaOfEffectRadius);
 				if(hit[i].CompareTag("Player")){
 					// Damage falls off with distance through the explosion ratio, with payloadDmg
 					// as the maximum.
