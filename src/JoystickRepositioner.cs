@@ -130,7 +130,6 @@ public class JoystickRepositioner : MonoBehaviour
                         if (leftFingerID == -1)
                         {
                             leftFingerID = touch.fingerId;
-                            Vector2 custRadius = new Vector2 (leftJoystick.rect.width, leftJoystick.rect.height) / 2;
                             // Moves the joystick under the finger first, then records that spot as
                             // its rest point.
                             leftJoystick.position = touch.position;
@@ -148,7 +147,6 @@ public class JoystickRepositioner : MonoBehaviour
                         {
                             rightFingerID = touch.fingerId;
 
-                            Vector2 custRadius = new Vector2 (rightJoystick.rect.width, rightJoystick.rect.height) / 2;
                             rightJoystick.position = touch.position;
                             rightJoy.Reposition ();		
 
@@ -168,7 +166,6 @@ public class JoystickRepositioner : MonoBehaviour
                         {
                             rightFingerID = touch.fingerId;
 
-                            Vector2 custRadius = new Vector2 (rightJoystick.rect.width, rightJoystick.rect.height) / 2;
                             rightJoystick.position = touch.position;
                             rightJoy.Reposition ();		
 
@@ -183,7 +180,6 @@ public class JoystickRepositioner : MonoBehaviour
                         if (leftFingerID == -1)
                         {
                             leftFingerID = touch.fingerId;
-                            Vector2 custRadius = new Vector2 (leftJoystick.rect.width, leftJoystick.rect.height) / 2;
                             leftJoystick.position = touch.position;
                             leftJoy.Reposition ();
 

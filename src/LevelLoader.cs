@@ -20,7 +20,7 @@ public class LevelLoader : BaseBehavior {
 
 		// Resource path is Resources/Levels/<name> without extension; if the level is missing, txt
 		// is null and the next line throws.
-		var txt = Resources.Load<TextAsset>("Levels/" + levelName) as TextAsset;
+		var txt = Resources.Load<TextAsset>("Levels/" + levelName);
 
 		SceneInfo info = SerializationHelpers.DeserializeFromContent<SceneInfo, FullSerializerSerializer>(txt.text);
 

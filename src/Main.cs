@@ -114,6 +114,6 @@ public class Main : FullInspector.BaseBehavior
     {
 
         // Missing keys read as 0, so unknown achievements count as locked.
-        return PlayerPrefs.GetInt(name) > 0 ? true : false;
+        return PlayerPrefs.GetInt(name) > 0;
     }
 }

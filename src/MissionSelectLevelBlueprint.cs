@@ -326,7 +326,7 @@ public class MissionSelectLevelBlueprint : LevelBlueprint {
 
         missionTitleText.GetComponent<Animator>().Play(0);
         missionBriefTitleText.GetComponent<Animator>().Play(0);
-        missionBriefArray[go.name].GetComponent<Animator>().Play(0); ;
+        missionBriefArray[go.name].GetComponent<Animator>().Play(0);
         bestTimeText.GetComponent<Animator>().Play(0);
 
         fuelAch.GetComponent<Animator>().Play(0);

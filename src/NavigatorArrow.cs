@@ -124,7 +124,7 @@ public class NavigatorArrow : MonoBehaviour
 		
 		float ang = Mathf.Acos(Mathf.Clamp(dot, -1f, 1f));
 		
-		float angle = ang * (180/Mathf.PI);
+		float angle = ang * Mathf.Rad2Deg;
 		
 		if(dot2 < 0)
 		{
@@ -151,7 +151,7 @@ public class NavigatorArrow : MonoBehaviour
 				return;
 			}
 			
-			float angleShip = Mathf.Atan2(doorPos.y, doorPos.x) * 180 / Mathf.PI;
+			float angleShip = Mathf.Atan2(doorPos.y, doorPos.x) * Mathf.Rad2Deg;
 
 			home_arrows.transform.rotation = Quaternion.AngleAxis(angleShip, Vector3.forward);
 		}
@@ -164,7 +164,7 @@ public class NavigatorArrow : MonoBehaviour
 		meteor_arrow.SetActive(true);
 		// Negated so the arrow points toward where the meteors come from.
 		Vector2 pathDir = -comets.averageDirection;
-		float angleImminentPath = Mathf.Atan2(pathDir.y, pathDir.x) * 180 / Mathf.PI;
+		float angleImminentPath = Mathf.Atan2(pathDir.y, pathDir.x) * Mathf.Rad2Deg;
 
 		meteor_arrow.transform.rotation = Quaternion.AngleAxis(angleImminentPath, Vector3.forward);
 	}

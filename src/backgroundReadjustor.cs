@@ -17,7 +17,7 @@ public class backgroundReadjustor : MonoBehaviour {
 
 		// Offset is half the gap between a 4:3 height and the actual height. Example: 1024 by 600
 		// gives (768 minus 600) divided by 2, which is 84.
-		float difference = (((float)currentRes.x) * 0.75f) - ((float)currentRes.y);
+		float difference = (currentRes.x * 0.75f) - currentRes.y;
 		difference /= 2;
 		rt.localPosition = new Vector3 (rt.localPosition.x, difference, rt.localPosition.z);
 	}
