@@ -257,7 +257,7 @@ public class GameLevelBlueprint : LevelBlueprint
 		greenBox.GetComponent<Animator>().Play(0);
 
 		// The delay lets the green box animation cover the swap of panel contents.
-		StartCoroutine(DelayedEvent(achievementType, 0.3f));
+		StartCoroutine(DelayedToggleAchievementDetail(achievementType, 0.3f));
 	}
 
 	public void OnClickOutsideButtonEvent()
@@ -267,7 +267,7 @@ public class GameLevelBlueprint : LevelBlueprint
 			// play anim
 			greenBox.GetComponent<Animator>().Play(0);
 			
-			StartCoroutine(DelayedEvent2(0.3f));
+			StartCoroutine(DelayedShowTimes(0.3f));
 		}
 	}
 	
@@ -276,7 +276,7 @@ public class GameLevelBlueprint : LevelBlueprint
 	/// Selecting the same badge twice returns to the time display; selecting a different one shows
 	/// its detail. IselectedAch is -1 when none is shown.
 	/// </summary>
-	IEnumerator DelayedEvent(int achievementType, float delay)
+	IEnumerator DelayedToggleAchievementDetail(int achievementType, float delay)
 	{
 		yield return new WaitForSeconds(delay);
 
@@ -368,7 +368,7 @@ public class GameLevelBlueprint : LevelBlueprint
 	/// <summary>
 	/// Always returns to the time display, clears the detail texts and marks no badge selected.
 	/// </summary>
-	IEnumerator DelayedEvent2(float delay)
+	IEnumerator DelayedShowTimes(float delay)
 	{
 		yield return new WaitForSeconds (delay);
 

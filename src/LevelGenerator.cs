@@ -25,7 +25,7 @@ public class LevelGenerator : fiComponent
 	public GameObject[] iteration_3;
 
 	[InspectorButton("Generate start & goal")]
-	public void Generate()
+	public void GenerateStartAndGoal()
 	{
 		// Player
 		int temp = UnityEngine.Random.Range(0,spawnPoints.Length);
@@ -35,7 +35,7 @@ public class LevelGenerator : fiComponent
 	}
 
 	[InspectorButton("Generate background")]
-	public void Generate1()
+	public void GenerateBackground()
 	{
 		int temp = UnityEngine.Random.Range(0,planets.Length);
 		// Planet lands at a random point within radius of this object, as its gizmo shows.
@@ -48,14 +48,14 @@ public class LevelGenerator : fiComponent
 	}
 
 	[InspectorButton("Generate atmosphere")]
-	public void Generate2()
+	public void GenerateAtmosphere()
 	{
 		int temp = UnityEngine.Random.Range(0,atmosphere.Length);
 		Instantiate(atmosphere[temp],Vector2.zero,Quaternion.identity);
 	}
 
 	[InspectorButton("Generate iteration 3")]
-	public void Generate3()
+	public void GenerateIteration3()
 	{
 		int temp = UnityEngine.Random.Range(0,iteration_3.Length);
 		Instantiate(iteration_3[temp],Vector2.zero,Quaternion.identity);

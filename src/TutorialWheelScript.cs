@@ -56,7 +56,7 @@ public class TutorialWheelScript : MonoBehaviour
 			if(playerExitedStayInTriggerTutorial)
 			{
 				// Shrinks back from the scale reached so far.
-				StartCoroutine(ScriptedBehaviour2());
+				StartCoroutine(ShrinkBack());
 				yield break;
 			}
 			yield return new WaitForEndOfFrame();
@@ -75,7 +75,7 @@ public class TutorialWheelScript : MonoBehaviour
 		yield return null;
 	}
 
-	IEnumerator ScriptedBehaviour2()
+	IEnumerator ShrinkBack()
 	{
 		float t = 0;
 		Vector3 reached = transform.localScale;

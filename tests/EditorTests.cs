@@ -56,7 +56,7 @@ public class EditorTests
 		Play.Start("level editor");
 		LevelGenerator generator = Play.Get<LevelGenerator>("LevelGenerator");
 		generator.player.transform.position = new Vector3(99, 99, 0);
-		Play.Run("inspector LevelGenerator Generate", "inspector LevelGenerator Generate1", "inspector LevelGenerator Generate2", "inspector LevelGenerator Generate3");
+		Play.Run("inspector LevelGenerator GenerateStartAndGoal", "inspector LevelGenerator GenerateBackground", "inspector LevelGenerator GenerateAtmosphere", "inspector LevelGenerator GenerateIteration3");
 		Assert.Contains(generator.player.transform.position, generator.spawnPoints.Select(s => s.position));
 		Transform planet = Play.Find("Background").transform.GetChild(0);
 		Assert.Equal("Planet(Clone)", planet.name);
